@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Picks a random facing once, when the object wakes.
+/// </summary>
+public class CFX_Demo_RandomDir : MonoBehaviour
+{
+    public Vector3 min = new Vector3(0, 0, 0);
+    public Vector3 max = new Vector3(0, 360, 0);
+
+    void Awake()
+    {
+        // Each axis is drawn independently; the default range only spins around Y.
+        transform.eulerAngles = new Vector3(Random.Range(min.x, max.x), Random.Range(min.y, max.y), Random.Range(min.z, max.z));
+    }
+}

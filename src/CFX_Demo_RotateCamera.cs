@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class CFX_Demo_RotateCamera : MonoBehaviour
+{
+    /// <summary>
+    /// Static, so this one flag pauses or resumes every rotating camera together.
+    /// </summary>
+    public static bool rotating = true;
+    public Transform rotationCenter;
+    public float speed = 30;
+    void Update()
+    {
+        if (rotating == true)
+        {
+            transform.RotateAround(rotationCenter.position, Vector3.up, speed * Time.deltaTime);
+        }
+    }
+}
