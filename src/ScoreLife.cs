@@ -37,9 +37,8 @@ public class ScoreLife : MonoBehaviour
 		ScoreText = GameObject.Find ("ScoreText").GetComponent<Text> ();
 
 
-		// Each capture adds 1/MobToCapture of the bar. This line instead divides MobToCapture by
-		// 100, so with MobToCapture 20 each capture adds 0.2.
-		pourcentbar = MobToCapture / 100f;
+		// Each capture adds 1/MobToCapture of the bar, so it is full after MobToCapture captures.
+		pourcentbar = 1f / MobToCapture;
 	}	
 
 	public void MobPass ()
