@@ -45,14 +45,19 @@ namespace UnityEngine
 
 		public void Play (bool withChildren)
 		{
-			foreach (ParticleSystem ps in withChildren ? GetComponentsInChildren<ParticleSystem> () : new[] { this }) {
+			foreach (ParticleSystem ps in Systems (withChildren)) {
 				ps.playing = ps.duration;
 			}
 		}
 
 		public bool IsAlive (bool withChildren)
 		{
-			return (withChildren ? GetComponentsInChildren<ParticleSystem> () : new[] { this }).Any (ps => ps.playing > 0f);
+			return Systems (withChildren).Any (ps => ps.playing > 0f);
+		}
+
+		ParticleSystem[] Systems (bool withChildren)
+		{
+			return withChildren ? GetComponentsInChildren<ParticleSystem> () : new[] { this };
 		}
 	}
 

@@ -58,10 +58,10 @@ namespace UnityEngine
 			}
 			foreach (GameObject d in destroyed) {
 				objects.RemoveAll (o => IsUnder (o.transform, d.transform));
+				coroutines.RemoveAll (c => IsUnder (c.owner.transform, d.transform));
 				d.transform.parent = null;
 			}
 			destroyed.Clear ();
-			coroutines.RemoveAll (c => !objects.Contains (c.owner.gameObject));
 			if (levelToLoad >= 0) {
 				Load (levelToLoad);
 			}
