@@ -72,6 +72,7 @@ public class BossAgent : MonoBehaviour {
 			Fx.transform.position = transform.position;
 			AudioRun.Play();
 			Destroy(gameObject);  
+			return;
 		}
 
 		degat ();

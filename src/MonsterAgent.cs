@@ -109,6 +109,7 @@ public class MonsterAgent : MonoBehaviour {
 			Fx.transform.position = transform.position;
 			AudioRun.Play();
 			Destroy(gameObject);  
+			return;
 		}
 
 		//Swipe

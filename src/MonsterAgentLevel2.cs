@@ -116,12 +116,13 @@ public class MonsterAgentLevel2 : MonoBehaviour
 	void Update()
 	{
 		// Reaching within one unit of the door counts as an escape; the creature is destroyed
-		// here, so the gesture checks below run once more this frame before it goes.
+		// here, and the gesture checks below are skipped so it cannot also be captured.
 		if (Vector3.Distance (gameObject.transform.position, DoorPosition) < 1.0f) {			
 			SL.MobPass ();
 			Fx = Instantiate (Resources.Load ("Monster/FX_Run", typeof(GameObject))) as GameObject;
 			Fx.transform.position = transform.position;
 			Destroy (gameObject);
+			return;
 		}	
 		Swipe ();
 		Sign ();
