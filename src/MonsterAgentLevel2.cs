@@ -179,10 +179,9 @@ public class MonsterAgentLevel2 : MonoBehaviour
 				timetouch = Time.timeSinceLevelLoad;
 			}
 			if (Input.touchCount > 0) {
-				Touch o = Input.GetTouch(0);
 				// A tap is a touch lasting at most 0.1 seconds, so a short swipe can set Point
 				// together with a swipe flag.
-				if (o.phase == TouchPhase.Ended && Time.timeSinceLevelLoad - timetouch <= 0.1f) {					
+				if (t.phase == TouchPhase.Ended && Time.timeSinceLevelLoad - timetouch <= 0.1f) {					
 					Point =true;
 				}
 			}
